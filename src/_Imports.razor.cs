@@ -1,0 +1,6 @@
+using Microsoft.AspNetCore.Components;
+
+namespace Landarel.UI
+{
+    public class _Imports : ComponentBase;
+}
