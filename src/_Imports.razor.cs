@@ -2,5 +2,5 @@ using Microsoft.AspNetCore.Components;
 
 namespace Landarel.UI
 {
-    public class _Imports : ComponentBase;
+    public partial class _Imports : ComponentBase;
 }

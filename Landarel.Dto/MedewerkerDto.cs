@@ -1,0 +1,16 @@
+namespace Landarel.Dto;
+
+/// <summary>
+/// An employee of a company.
+/// </summary>
+public class MedewerkerDto
+{
+    public int Id { get; set; }
+
+    public string Naam { get; set; } = string.Empty;
+
+    /// <summary>
+    /// The employee's user identity; the value that employee fields of a data set store.
+    /// </summary>
+    public string Subject { get; set; } = string.Empty;
+}

@@ -1,0 +1,79 @@
+using Bunit;
+using Landarel.Dto.Documents.Model;
+using Landarel.Dto.Documents.Model.Types;
+using Landarel.UI.Documents;
+using TemplateDto = Landarel.Dto.Documents.Templates.TemplateDto;
+using Landarel.UI.Documents.DataModelEditors;
+
+namespace Landarel.UI.Tests;
+
+public class DataModelEditorTests : LandarelContext
+{
+    public DataModelEditorTests()
+    {
+        Templates.Templates.AddRange([new TemplateDto { Id = 1, Name = "Brief" }, new TemplateDto { Id = 2, Name = "Rapport" }]);
+    }
+
+    /// <summary>
+    /// Renders the editor and waits for its second render, which follows the loading of the
+    /// templates in the background.
+    /// </summary>
+    private IRenderedComponent<ModelEditor> RenderEditor(DataModelDto model, Action<DataModelDto>? onSave = null)
+    {
+        var cut = Render<ModelEditor>(p => p.Add(f => f.Model, model).Add(f => f.OnSave, onSave ?? (_ => { })));
+        cut.WaitForState(() => cut.RenderCount >= 2);
+        return cut;
+    }
+
+    [Fact]
+    public void TableModelIsEditedAndSaved()
+    {
+        var model = new TableModelDto();
+        DataModelDto? saved = null;
+        var cut = RenderEditor(model, value => saved = value);
+
+        cut.FindAll("input[type=checkbox]")[1].Change(true);
+        cut.Find("#naam").Change("Inventaris");
+        for (var i = 0; i < 5; i++)
+        {
+            cut.FindAll(".offcanvas-body button")[i].Click();
+        }
+        cut.FindAll(".pe-2 input")[0].Change("Omschrijving");
+        cut.FindAll(".bi-caret-down-square")[0].Click();
+        cut.FindAll(".bi-trash")[4].Click();
+        cut.Find("input[type=number]").Change("80");
+        cut.Find("form").Submit();
+
+        Assert.Same(model, saved);
+        Assert.Equal("Inventaris", model.Name);
+        Assert.Equal([2], model.TemplateIds);
+        Assert.Equal([typeof(DateTimeTypeDto), typeof(TextTypeDto), typeof(ListTypeDto), typeof(EmployeeListTypeDto)], model.Columns.Select(f => f.DataType.GetType()));
+        Assert.Equal("Omschrijving", model.Columns[1].Name);
+        Assert.Equal(80, ((TextTypeDto)model.Columns[1].DataType).MaxLen);
+    }
+
+    [Fact]
+    public void MovesPastTheEndsAndRemovalsOfOthersChangeNothing()
+    {
+        var first = new TableColumnDto { Name = "A", DataType = new TextTypeDto() };
+        var last = new TableColumnDto { Name = "B", DataType = new TextTypeDto() };
+        var table = new TableModelDto { Columns = [first, last] };
+        var cut = RenderEditor(table);
+        cut.FindAll(".bi-caret-up-square")[0].Click();
+        cut.FindAll(".bi-caret-down-square")[1].Click();
+        Assert.Equal([first, last], table.Columns);
+
+        var containers = new List<ContainerDto> { new() { Children = [new TextTypeDto(), new IntTypeDto()] }, new() };
+        var fields = containers[0].Children.ToList();
+        var cut2 = RenderEditor(new ContainerModelDto { Children = [.. containers] });
+        var model = (ContainerModelDto)cut2.Instance.Model!;
+        cut2.FindAll(".bi-caret-up-square.rb-clickable")[0].Click();
+        cut2.FindAll(".bi-caret-down-square.rb-clickable")[1].Click();
+        var menus = cut2.FindAll(".flex-shrink-1 > .m-2.rb-clickable");
+        menus.First(f => f.InnerHtml.Contains("caret-up")).Click();
+        cut2.FindAll(".flex-shrink-1 > .m-2.rb-clickable").Last(f => f.InnerHtml.Contains("caret-down")).Click();
+        cut2.InvokeAsync(() => cut2.FindComponent<ContainerEditor>().Instance.OnRemove.InvokeAsync(new EditEventArgs { Subject = new ContainerDto() }));
+        Assert.Equal(containers, model.Children);
+        Assert.Equal(fields, containers[0].Children);
+    }
+}
