@@ -55,8 +55,10 @@ public class DynamicSearch : ComponentBase
     /// <summary>
     /// Invokes the event handler of the OnSearch delegate via <see cref="SearchEventArgs"/>
     /// </summary>
-    private async Task OnChangeSearchFor()
+    private async Task OnChangeSearchFor(ChangeEventArgs input)
     {
+        // oninput fires before onchange, so the text typed so far is taken from the event.
+        SearchFor = input.Value?.ToString() ?? string.Empty;
         SearchEventArgs args = new()
         {
             SearchFor = SearchFor.Trim()

@@ -127,12 +127,24 @@ public class ToastComponent : ComponentBase
     }
 
     /// <summary>
-    /// async void: callers cannot await this, and an exception from the JavaScript call is not
-    /// passed back to them. The icon is set before the JavaScript call.
+    /// async void: callers cannot await this. The toast is rendered again with the new message and
+    /// icon first; the JavaScript call that shows it follows in OnAfterRenderAsync.
     /// </summary>
     public async void ShowToast()
     {
         SetIconFile();
-        await _jsRuntime.InvokeVoidAsync("showToast", toastRef);
+        _show = true;
+        await InvokeAsync(StateHasChanged);
     }
+
+    protected override async Task OnAfterRenderAsync(bool firstRender)
+    {
+        if (_show)
+        {
+            _show = false;
+            await _jsRuntime.InvokeVoidAsync("showToast", toastRef);
+        }
+    }
+
+    private bool _show;
 }

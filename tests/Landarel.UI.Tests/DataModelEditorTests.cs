@@ -53,6 +53,39 @@ public class DataModelEditorTests : LandarelContext
     }
 
     [Fact]
+    public void ContainerModelGetsContainersAndFields()
+    {
+        var model = new ContainerModelDto { Children = [new ContainerDto()] };
+        var cut = RenderEditor(model);
+        var outer = model.Children[0];
+
+        foreach (var title in new[] { "Datum/tijd", "Lijst", "Tekst", "Geheel getal", "Medewerkerselectie", "Container" })
+        {
+            cut.FindAll("button").First(f => f.TextContent.Trim() == $"{title} toevoegen").Click();
+        }
+        var nested = Assert.IsType<ContainerDto>(outer.Children[5]);
+        cut.FindAll("button").Last(f => f.TextContent.Trim() == "Tekst toevoegen").Click();
+        Assert.IsType<TextTypeDto>(Assert.Single(nested.Children));
+
+        // The nested container's own menu moves it up and removes it.
+        var nestedMenu = cut.FindAll(".flex-shrink-1 > .m-2.rb-clickable").Where(f => f.InnerHtml.Contains("caret-up")).ElementAt(1);
+        nestedMenu.Click();
+        Assert.Same(nested, outer.Children[4]);
+        cut.FindAll(".flex-shrink-1 > .m-2.rb-clickable").Where(f => f.InnerHtml.Contains("bi-trash")).ElementAt(1).Click();
+        Assert.DoesNotContain(nested, outer.Children);
+
+        cut.FindAll(".bi-caret-down-square.rb-clickable")[0].Click();
+        Assert.Equal([typeof(ListTypeDto), typeof(DateTimeTypeDto), typeof(TextTypeDto), typeof(IntTypeDto), typeof(EmployeeListTypeDto)], outer.Children.Select(f => f.GetType()));
+        cut.FindAll(".bi-trash.rb-clickable")[0].Click();
+        Assert.IsType<DateTimeTypeDto>(outer.Children[0]);
+
+        cut.Find(".mb-3 > .bi-plus").Click();
+        Assert.Equal(2, model.Children.Count);
+        cut.FindAll(".flex-shrink-1 > .m-2.rb-clickable").Where(f => f.InnerHtml.Contains("bi-trash")).ElementAt(0).Click();
+        Assert.NotSame(outer, Assert.Single(model.Children));
+    }
+
+    [Fact]
     public void MovesPastTheEndsAndRemovalsOfOthersChangeNothing()
     {
         var first = new TableColumnDto { Name = "A", DataType = new TextTypeDto() };

@@ -20,6 +20,48 @@ public class TemplateEditorTests : BunitContext
         cut.FindAll($".m-2.rb-clickable:has(> .{icon})")[index];
 
     [Fact]
+    public void TemplateIsEditedAndSaved()
+    {
+        var template = new TemplateDto();
+        TemplateDto? saved = null;
+        var cut = Render<TemplateEditor>(p => p.Add(f => f.Template, template).Add(f => f.OnSave, value => saved = value));
+
+        cut.Find("#naam").Change("Brief");
+        cut.FindAll("select")[0].Change("A3");
+        cut.FindAll("select")[1].Change("Liggend");
+        cut.FindAll("input[type=number]")[0].Change("20");
+        ClickButton(cut, "Paragraaf toevoegen", last: true);
+        ClickButton(cut, "Tabel toevoegen", last: true);
+        ClickButton(cut, "Tekstvak toevoegen", last: true);
+        var paragraph = Assert.IsType<ParagraphDto>(template.Content.ContentItems[0]);
+        var table = Assert.IsType<TableDto>(template.Content.ContentItems[1]);
+
+        cut.Find("input[placeholder='Titel...']").Change("Inleiding");
+        ClickButton(cut, "Tekstvak toevoegen");
+        cut.FindAll("textarea")[0].Change("Geachte heer,");
+        cut.FindAll("input[type=checkbox]")[0].Change(true);
+        cut.Find("input[placeholder='Naam...']").Change("Regels");
+        ClickButton(cut, "Kolom toevoegen");
+        ClickButton(cut, "Kolom toevoegen");
+        cut.FindAll("input[placeholder='Titel...']")[2].Change("Omschrijving");
+        cut.FindAll("input[placeholder='Gegevensnaam...']")[1].Change("Bedrag");
+        cut.FindAll("input[placeholder='Formaat...']")[1].Change("0.00");
+        // Menus in page order: the paragraph, its text box, the table, its two columns, the page's text box.
+        MenuIcon(cut, "bi-caret-up-square", 4).Click();
+        MenuIcon(cut, "bi-trash", 4).Click();
+        MenuIcon(cut, "bi-caret-up-square", 4).Click();
+        cut.Find("form").Submit();
+
+        Assert.Same(template, saved);
+        Assert.Equal(("Brief", PageSize.A3, PageOrientation.Liggend, 20), (template.Name, template.Content.Size, template.Content.Orientation, template.Content.MarginLeft));
+        Assert.Equal([typeof(ParagraphDto), typeof(TextboxDto), typeof(TableDto)], template.Content.ContentItems.Select(f => f.GetType()));
+        Assert.Equal("Geachte heer,", Assert.IsType<TextboxDto>(Assert.Single(paragraph.Children)).Text);
+        Assert.Equal(("Inleiding", true), (paragraph.Title, paragraph.Herhalen));
+        var column = Assert.Single(table.Columns);
+        Assert.Equal(("Regels", "Omschrijving", "Bedrag", "0.00"), (table.Name, column.Titel, column.Name, column.Format));
+    }
+
+    [Fact]
     public void MovesPastTheEndsAndRemovalsOfOthersChangeNothing()
     {
         var paragraph = new ParagraphDto { Children = [new TextboxDto(), new TextboxDto()] };

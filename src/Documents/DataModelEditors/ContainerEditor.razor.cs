@@ -79,6 +79,11 @@ public class ContainerEditor : ComponentBase
                     EventCallback.Factory.Create<ContainerDto>(this, value => subContainer = value));
                 builder.AddComponentParameter(16, "ContainerExpression",
                     (Expression<Func<ContainerDto>>)(() => subContainer));
+                // A nested container is a child like any other, so this container moves and
+                // removes it.
+                builder.AddComponentParameter(40, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, () => OnRemoveItem(subContainer)));
+                builder.AddComponentParameter(41, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, () => ItemUp(subContainer)));
+                builder.AddComponentParameter(42, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, () => ItemDown(subContainer)));
                 builder.CloseComponent();
             }
             else

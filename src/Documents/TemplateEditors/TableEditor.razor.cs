@@ -60,6 +60,22 @@ namespace Landarel.UI.Documents.TemplateEditors
             await TableChanged.InvokeAsync(Table);
         }
 
+        /// <summary>
+        /// Moves a column one place within Table.Columns, step -1 toward the front and 1 toward the
+        /// end. The first column does not move up and the last does not move down.
+        /// </summary>
+        async Task MoveColumn(EditEventArgs args, int step)
+        {
+            var column = args.Subject as TableColumnDto;
+            int index = Table is null || column is null ? -1 : Table.Columns.IndexOf(column);
+            if (Table is null || disabled || index < 0 || index + step < 0 || index + step >= Table.Columns.Count)
+                return;
+
+            Table.Columns.RemoveAt(index);
+            Table.Columns.Insert(index + step, column!);
+            await TableChanged.InvokeAsync(Table);
+        }
+
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
             if (Table is not null)
@@ -106,6 +122,8 @@ namespace Landarel.UI.Documents.TemplateEditors
                         // editors for shifted items.
                         __builder.OpenComponent<TableColumnEditor>(21);
                         __builder.AddComponentParameter(22, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemoveColumn));
+                        __builder.AddComponentParameter(62, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, args => MoveColumn(args, -1)));
+                        __builder.AddComponentParameter(63, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, args => MoveColumn(args, 1)));
                         __builder.AddComponentParameter(23, "disabled", (bool)(disabled));
                         __builder.AddComponentParameter(24, "Column", (TableColumnDto?)(Table.Columns[i]));
                         // The write-back goes by index. If the column list changes between render
