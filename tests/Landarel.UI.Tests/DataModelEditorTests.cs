@@ -78,6 +78,11 @@ public class DataModelEditorTests : LandarelContext
         Assert.Equal([typeof(ListTypeDto), typeof(DateTimeTypeDto), typeof(TextTypeDto), typeof(IntTypeDto), typeof(EmployeeListTypeDto)], outer.Children.Select(f => f.GetType()));
         cut.FindAll(".bi-trash.rb-clickable")[0].Click();
         Assert.IsType<DateTimeTypeDto>(outer.Children[0]);
+        var number = (IntTypeDto)outer.Children[2];
+        cut.FindAll("input[type=number]")[1].Change("5");
+        cut.FindAll(".bi-trash.rb-clickable")[2].Click();
+        Assert.Equal(5, number.DefaultValue);
+        Assert.DoesNotContain(number, outer.Children);
 
         cut.Find(".mb-3 > .bi-plus").Click();
         Assert.Equal(2, model.Children.Count);

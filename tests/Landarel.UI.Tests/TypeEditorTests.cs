@@ -46,6 +46,7 @@ public class TypeEditorTests : BunitContext
         var numeric = Render<NumericDataTypeEditor>(p => p.Add(f => f.DataType, number));
         numeric.Find("input[type=number]").Change("7");
         Assert.Equal(7, number.DefaultValue);
+        Assert.Empty(numeric.FindAll(".bi-trash"));
     }
 
     [Fact]

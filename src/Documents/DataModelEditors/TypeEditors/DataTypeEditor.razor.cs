@@ -28,8 +28,9 @@ namespace Landarel.UI.Documents.DataModelEditors.TypeEditors
 
         /// <summary>
         /// Sequence bases step by 7 because RenderEditor uses sequence through sequence + 6, and
-        /// overlapping ranges would confuse Blazor's diffing between branches. Any other value,
-        /// including null, renders nothing.
+        /// overlapping ranges would confuse Blazor's diffing between branches. Text, date/time,
+        /// list, employee list, calculated and whole-number types get their editor; any other
+        /// value, including null, renders nothing.
         /// </summary>
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -52,6 +53,10 @@ namespace Landarel.UI.Documents.DataModelEditors.TypeEditors
             else if (DataType is CalculatedTypeDto calculated)
             {
                 RenderEditor<CalculatedTypeEditor, CalculatedTypeDto>(builder, 28, calculated);
+            }
+            else if (DataType is IntTypeDto number)
+            {
+                RenderEditor<IntDataTypeEditor, IntTypeDto>(builder, 35, number);
             }
         }
 

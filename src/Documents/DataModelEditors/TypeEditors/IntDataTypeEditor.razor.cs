@@ -6,7 +6,7 @@ namespace Landarel.UI.Documents.DataModelEditors.TypeEditors
     /// <summary>
     /// Edits the default value of a whole number.
     /// </summary>
-    public class IntDataTypeEditor : TypeEditorBase<IntTypeDto>
+    public class IntDataTypeEditor : RemovableTypeEditorBase<IntTypeDto>
     {
         protected override void BuildSettings(RenderTreeBuilder builder, IntTypeDto dataType)
         {

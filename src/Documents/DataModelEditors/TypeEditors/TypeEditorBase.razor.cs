@@ -63,7 +63,7 @@ namespace Landarel.UI.Documents.DataModelEditors.TypeEditors
 
     /// <summary>
     /// An editor of a field's or column's data type, which ends with a delete icon that raises
-    /// OnDelete.
+    /// OnDelete, when OnDelete is given.
     /// </summary>
     public abstract class RemovableTypeEditorBase<TType> : TypeEditorBase<TType>
         where TType : DataTypeDto
@@ -86,11 +86,14 @@ namespace Landarel.UI.Documents.DataModelEditors.TypeEditors
             builder.OpenRegion(2);
             base.BuildRenderTree(builder);
             builder.CloseRegion();
-            builder.OpenElement(3, "i");
-            builder.AddAttribute(4, "class", "bi bi-trash rb-clickable");
-            builder.AddAttribute(5, "title", "Verwijderen");
-            builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Delete));
-            builder.CloseElement();
+            if (OnDelete.HasDelegate)
+            {
+                builder.OpenElement(3, "i");
+                builder.AddAttribute(4, "class", "bi bi-trash rb-clickable");
+                builder.AddAttribute(5, "title", "Verwijderen");
+                builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Delete));
+                builder.CloseElement();
+            }
             builder.CloseElement();
         }
 
