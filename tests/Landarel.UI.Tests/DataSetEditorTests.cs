@@ -5,6 +5,7 @@ using Landarel.Dto.Documents.Model;
 using Landarel.Dto.Documents.Model.Types;
 using Landarel.Dto.Documents.Templates;
 using Landarel.UI.Documents.DataSetEditors;
+using Microsoft.AspNetCore.Components.Forms;
 
 namespace Landarel.UI.Tests;
 
@@ -103,6 +104,31 @@ public class DataSetEditorTests : LandarelContext
         Assert.Equal([12, 2], values.Skip(1).Take(2).Select(f => f.IntValue));
         Assert.Equal(["Landarel BV", "Een bedrijf", "anna"], values.Skip(3).Select(f => f.StringValue));
         Assert.Equal("Hoofdkantoor", nested.Children[0].StringValue);
+    }
+
+    [Fact]
+    public void TableCellIsEditedByItsColumnType()
+    {
+        var model = new TableModelDto
+        {
+            Columns =
+            [
+                new() { Id = 11, Name = "Omschrijving", DataType = new TextTypeDto { MaxLen = 80 } },
+                new() { Id = 13, Name = "Staat", DataType = new ListTypeDto { Data = { [1] = "Goed", [2] = "Slecht" } } },
+                new() { Id = 15, Name = "Aantal", DataType = new IntTypeDto() },
+                new() { Id = 16, Name = "Prijs", DataType = new IntTypeDto() },
+                new() { Id = 17, Name = "Totaal", DataType = new CalculatedTypeDto { Calculation = "{Aantal} * {Prijs}" } },
+            ],
+        };
+        var row = new TableRowDto { Columns = [new() { ModelId = 11 }, new() { ModelId = 13, IntValue = 1 }, new() { ModelId = 15, IntValue = 4 }, new() { ModelId = 16, IntValue = 3 }, new() { ModelId = 17 }] };
+        IRenderedComponent<TableColumnEditor> Cell(int index) => Render<TableColumnEditor>(p => p.AddCascadingValue(new EditContext(row))
+            .Add(f => f.Value, row.Columns[index]).Add(f => f.ColumnModel, model.Columns[index]).Add(f => f.TableModel, model).Add(f => f.Row, row));
+
+        Cell(0).Find("input").Change("Bureau");
+        Cell(1).Find("select").Change("2");
+
+        Assert.Equal(("Bureau", 2), (row.Columns[0].StringValue, row.Columns[1].IntValue));
+        Assert.Equal("12", Cell(4).Find("span").TextContent);
     }
 
     [Fact]
