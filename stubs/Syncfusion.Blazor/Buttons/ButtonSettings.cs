@@ -4,10 +4,8 @@ namespace Syncfusion.Blazor.Buttons;
 public enum LabelPosition
 {
     After,
-    Before,
 }
 
 public class ChangeEventArgs<TChecked>
 {
-    public TChecked? Checked { get; set; }
 }

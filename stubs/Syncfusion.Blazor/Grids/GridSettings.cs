@@ -51,6 +51,13 @@ public abstract class SfGridBase : ComponentBase
     public DataManager DataManager { get; } = new();
 
     internal List<GridColumn> Columns { get; } = [];
+    internal List<string?> ColumnOrder { get; set; } = [];
+
+    /// <summary>
+    /// The columns in the order of their Field in ColumnOrder, which GridColumns reads from what it
+    /// renders; columns with the same Field keep the order in which they were created.
+    /// </summary>
+    internal List<GridColumn> OrderedColumns => Columns.OrderBy(f => ColumnOrder.IndexOf(f.Field)).ToList();
     internal GridEditSettings? EditSettings { get; set; }
     internal GridTemplates? Templates { get; set; }
 

@@ -8,15 +8,13 @@ public enum FloatLabelType
 {
     Never,
     Always,
-    Auto,
 }
 
 /// <summary>
-/// The argument of SfTextBox.ValueChange: the new text.
+/// The argument of SfTextBox.ValueChange.
 /// </summary>
 public class ChangedEventArgs
 {
-    public string? Value { get; set; }
 }
 
 public class SfTextBox : SfInputBase<string>
@@ -27,7 +25,7 @@ public class SfTextBox : SfInputBase<string>
     protected override async Task OnChanged(ChangeEventArgs args)
     {
         await OnChange.InvokeAsync(args);
-        await ValueChange.InvokeAsync(new ChangedEventArgs { Value = Value });
+        await ValueChange.InvokeAsync(new ChangedEventArgs());
     }
 }
 

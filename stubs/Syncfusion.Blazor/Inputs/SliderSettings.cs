@@ -5,7 +5,6 @@ namespace Syncfusion.Blazor.Inputs;
 
 public enum SliderType
 {
-    Default,
     Range,
 }
 
@@ -36,8 +35,6 @@ public abstract class SfSliderBase : ComponentBase
 
 public class SliderChangeEventArgs<TValue>
 {
-    public TValue? PreviousValue { get; set; }
-    public TValue? Value { get; set; }
 }
 
 public class SliderEvents<TValue> : ComponentBase

@@ -7,7 +7,6 @@ namespace Syncfusion.Blazor.RichTextEditor;
 
 public enum ToolbarType
 {
-    Expand,
     MultiRow,
 }
 
