@@ -61,8 +61,7 @@ public class ToastComponent : ComponentBase
     } = 10000;
 
     /// <summary>
-    /// Set during render. Until the first render it holds a default value, and that value is what
-    /// ShowToast passes to JavaScript.
+    /// Set during render; ShowToast's JavaScript call runs after the render, when it is set.
     /// </summary>
     private ElementReference toastRef;
 

@@ -110,8 +110,10 @@ public class DataModelEditorTests : LandarelContext
         var menus = cut2.FindAll(".flex-shrink-1 > .m-2.rb-clickable");
         menus.First(f => f.InnerHtml.Contains("caret-up")).Click();
         cut2.FindAll(".flex-shrink-1 > .m-2.rb-clickable").Last(f => f.InnerHtml.Contains("caret-down")).Click();
-        cut2.InvokeAsync(() => cut2.FindComponent<ContainerEditor>().Instance.OnRemove.InvokeAsync(new EditEventArgs { Subject = new ContainerDto() }));
+        var other = new EditEventArgs { Subject = new ContainerDto() };
+        cut2.InvokeAsync(() => cut2.FindComponent<ContainerEditor>().Instance.OnRemove.InvokeAsync(other));
         Assert.Equal(containers, model.Children);
         Assert.Equal(fields, containers[0].Children);
+        Assert.False(other.IsSucceeded);
     }
 }

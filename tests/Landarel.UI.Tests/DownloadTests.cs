@@ -34,6 +34,8 @@ public class DownloadTests : LandarelContext
     public void MissingIdsOrAFailingBuildShowTheErrorBox()
     {
         Templates.Templates.Add(new TemplateDto { Id = 2, Name = "Brief" });
+        // A data set with Id 0 exists, so only the page's own check of the ids refuses this request.
+        Organisatie.DataSets.Add(new ContainerSetDto { Id = 0 });
         Assert.Contains("Fout bij laden van gegevens.", RenderPage("?TemplateId=2").Markup);
         Assert.Contains("Fout bij laden van gegevens.", RenderPage("?DataSetId=99&TemplateId=2").Markup);
     }

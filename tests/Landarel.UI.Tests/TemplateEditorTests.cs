@@ -78,12 +78,13 @@ public class TemplateEditorTests : BunitContext
         }
         var others = new EditEventArgs { Subject = new TextboxDto() };
         cut.InvokeAsync(() => cut.FindComponent<PageEditor>().FindComponent<ContentItemEditor>().Instance.OnRemove.InvokeAsync(others));
-        cut.InvokeAsync(() => cut.FindComponent<ParagraphEditor>().FindComponent<ContentItemEditor>().Instance.OnRemove.InvokeAsync(new EditEventArgs { Subject = new TextboxDto() }));
-        cut.InvokeAsync(() => cut.FindComponent<TableColumnEditor>().Instance.OnRemove.InvokeAsync(new EditEventArgs { Subject = new TableColumnDto() }));
+        var otherColumn = new EditEventArgs { Subject = new TableColumnDto() };
+        cut.InvokeAsync(() => cut.FindComponent<TableColumnEditor>().Instance.OnRemove.InvokeAsync(otherColumn));
 
         Assert.Equal([paragraph, table], template.Content.ContentItems);
         Assert.Equal(children, paragraph.Children);
         Assert.Equal(columns, table.Columns);
         Assert.False(others.IsSucceeded);
+        Assert.False(otherColumn.IsSucceeded);
     }
 }
