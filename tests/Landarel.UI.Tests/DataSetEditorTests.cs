@@ -118,16 +118,19 @@ public class DataSetEditorTests : LandarelContext
                 new() { Id = 15, Name = "Aantal", DataType = new IntTypeDto() },
                 new() { Id = 16, Name = "Prijs", DataType = new IntTypeDto() },
                 new() { Id = 17, Name = "Totaal", DataType = new CalculatedTypeDto { Calculation = "{Aantal} * {Prijs}" } },
+                new() { Id = 18, Name = "Beheerder", DataType = new EmployeeListTypeDto() },
             ],
         };
-        var row = new TableRowDto { Columns = [new() { ModelId = 11 }, new() { ModelId = 13, IntValue = 1 }, new() { ModelId = 15, IntValue = 4 }, new() { ModelId = 16, IntValue = 3 }, new() { ModelId = 17 }] };
+        var row = new TableRowDto { Columns = [new() { ModelId = 11 }, new() { ModelId = 13, IntValue = 1 }, new() { ModelId = 15, IntValue = 4 }, new() { ModelId = 16, IntValue = 3 }, new() { ModelId = 17 }, new() { ModelId = 18 }] };
+        var medewerkers = new List<MedewerkerDto> { new() { Id = 1, Naam = "Anna", Subject = "anna" }, new() { Id = 2, Naam = "Bram", Subject = "bram" } };
         IRenderedComponent<TableColumnEditor> Cell(int index) => Render<TableColumnEditor>(p => p.AddCascadingValue(new EditContext(row))
-            .Add(f => f.Value, row.Columns[index]).Add(f => f.ColumnModel, model.Columns[index]).Add(f => f.TableModel, model).Add(f => f.Row, row));
+            .Add(f => f.Value, row.Columns[index]).Add(f => f.ColumnModel, model.Columns[index]).Add(f => f.TableModel, model).Add(f => f.Row, row).Add(f => f.Medewerkers, medewerkers));
 
         Cell(0).Find("input").Change("Bureau");
         Cell(1).Find("select").Change("2");
+        Cell(5).Find("select").Change("2");
 
-        Assert.Equal(("Bureau", 2), (row.Columns[0].StringValue, row.Columns[1].IntValue));
+        Assert.Equal(("Bureau", 2, 2), (row.Columns[0].StringValue, row.Columns[1].IntValue, row.Columns[5].IntValue));
         Assert.Equal("12", Cell(4).Find("span").TextContent);
     }
 
