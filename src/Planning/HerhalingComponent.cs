@@ -414,8 +414,8 @@ namespace Landarel.UI.Planning
 
             // These flags pick which of the two monthly and yearly variants is shown as selected
             // and is sent when the type changes.
-            _maandelijksOpDag = herhaling is MaandelijkseHerhalingDto;
-            _jaarlijksOpDag = herhaling is JaarlijkseHerhalingDto;
+            _maandelijksOpDag = herhaling is not RelatiefMaandelijkseHerhalingDto;
+            _jaarlijksOpDag = herhaling is not RelatiefJaarlijkseHerhalingDto;
 
             if (herhaling is DagelijkseHerhalingDto)
             {

@@ -118,18 +118,20 @@ namespace Landarel.UI.Risicos
                 {
                     // The service call is synchronous, so it runs off the render thread. On an
                     // exception the field stays null and the section renders nothing; the error is
-                    // only logged.
+                    // only logged. A fetch for a pair that has since been replaced is dropped.
+                    var risicosoortId = _risicosoortId;
+                    var bedrijfId = _bedrijfId;
                     await Task.Run(() =>
                     {
                         try
                         {
-                            var beoordeling = _risicoService.GetRisicobeoordeling(_risicosoortId, _bedrijfId);
+                            var beoordeling = _risicoService.GetRisicobeoordeling(risicosoortId, bedrijfId);
                             // When nothing is saved yet, a blank assessment is built with every
                             // likelihood and impact level present as an empty string, so each
                             // level has its key from the start.
                             if (beoordeling == null)
                             {
-                                beoordeling = new RisicobeoordelingDto { SoortId = _risicosoortId };
+                                beoordeling = new RisicobeoordelingDto { SoortId = risicosoortId };
                                 foreach (var waarde in Enum.GetValues<KansWaarde>())
                                 {
                                     beoordeling.Kansbeoordelingen[waarde] = string.Empty;
@@ -139,7 +141,10 @@ namespace Landarel.UI.Risicos
                                     beoordeling.Impactbeoordelingen[waarde] = string.Empty;
                                 }
                             }
-                            _risicobeoordeling = beoordeling;
+                            if (risicosoortId == _risicosoortId && bedrijfId == _bedrijfId)
+                            {
+                                _risicobeoordeling = beoordeling;
+                            }
                         }
                         catch (Exception ex)
                         {
@@ -161,7 +166,7 @@ namespace Landarel.UI.Risicos
             {
                 try
                 {
-                    result = _risicoService.EditRisicobeoordeling(0, risicobeoordeling);
+                    result = _risicoService.EditRisicobeoordeling(_bedrijfId, risicobeoordeling);
                 }
                 catch (Exception e)
                 {

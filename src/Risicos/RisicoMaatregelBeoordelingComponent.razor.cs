@@ -99,7 +99,7 @@ namespace Landarel.UI.Risicos
             {
                 try
                 {
-                    _afhandelingMatrix = _risicoService.GetRisicoMaatregelBeoordelingsmatrix(0);
+                    _afhandelingMatrix = _risicoService.GetRisicoMaatregelBeoordelingsmatrix(_bedrijfId);
 
                     if (_afhandelingMatrix is not null)
                     {

@@ -1,20 +1,20 @@
-// Stand-in for the back-end service: stores copies of the assessments and the measure matrix in
-// memory, so only what is saved through it is kept.
+// Stand-in for the back-end service: stores copies of each company's assessments and of the measure
+// matrix in memory, so only what is saved through it is kept.
 using Landarel.Dto;
 
 namespace Landarel.ServiceProxy;
 
 public class RisicoService
 {
-    private readonly Dictionary<int, RisicobeoordelingDto> _beoordelingen = [];
+    private readonly Dictionary<(int SoortId, int BedrijfId), RisicobeoordelingDto> _beoordelingen = [];
     private RisicoMaatregelBeoordelingDto? _matrix;
 
     public RisicobeoordelingDto? GetRisicobeoordeling(int soortId, int bedrijfId) =>
-        _beoordelingen.TryGetValue(soortId, out var beoordeling) ? Copy(beoordeling) : null;
+        _beoordelingen.TryGetValue((soortId, bedrijfId), out var beoordeling) ? Copy(beoordeling) : null;
 
     public RisicobeoordelingDto EditRisicobeoordeling(int bedrijfId, RisicobeoordelingDto beoordeling)
     {
-        _beoordelingen[beoordeling.SoortId] = Copy(beoordeling);
+        _beoordelingen[(beoordeling.SoortId, bedrijfId)] = Copy(beoordeling);
         return GetRisicobeoordeling(beoordeling.SoortId, bedrijfId)!;
     }
 

@@ -17,6 +17,7 @@ public abstract class SfInputBase<TValue> : ComponentBase
     [Parameter] public string? Placeholder { get; set; }
     [Parameter] public FloatLabelType FloatLabelType { get; set; }
     [Parameter] public string? Width { get; set; }
+    [Parameter] public bool Enabled { get; set; } = true;
 
     /// <summary>
     /// The input's type attribute; null renders a textarea.
@@ -37,6 +38,7 @@ public abstract class SfInputBase<TValue> : ComponentBase
         builder.AddAttribute(4, "style", Width == null ? null : $"width: {Width}");
         builder.AddAttribute(5, "value", Value is IFormattable formattable ? formattable.ToString(Format, CultureInfo.InvariantCulture) : Value?.ToString());
         builder.AddAttribute(6, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, OnChange));
+        builder.AddAttribute(7, "disabled", !Enabled);
         builder.CloseElement();
     }
 

@@ -91,6 +91,39 @@ public class DataModelEditorTests : LandarelContext
     }
 
     [Fact]
+    public void ChangesHandOnTheEditedTableAndContainer()
+    {
+        var table = new TableModelDto();
+        var tables = new List<TableModelDto>();
+        var tableEditor = Render<TableEditor>(p => p.Add(f => f.Table, table).Add(f => f.TableChanged, tables.Add));
+        tableEditor.FindAll(".offcanvas-body button")[0].Click();
+        tableEditor.FindAll(".offcanvas-body button")[1].Click();
+        tableEditor.FindAll(".bi-caret-down-square")[0].Click();
+        tableEditor.FindAll(".bi-caret-up-square")[1].Click();
+        tableEditor.FindAll(".bi-trash")[0].Click();
+        Assert.Equal(5, tables.Count);
+        Assert.All(tables, f => Assert.Same(table, f));
+
+        // A change in a nested container reaches the container that holds it.
+        var outer = new ContainerDto { Children = [new ContainerDto()] };
+        var containers = new List<ContainerDto>();
+        var containerEditor = Render<ContainerEditor>(p => p.Add(f => f.Container, outer).Add(f => f.ContainerChanged, containers.Add));
+        containerEditor.FindAll("button").Last(f => f.TextContent.Trim() == "Tekst toevoegen").Click();
+        Assert.Single(((ContainerDto)outer.Children[0]).Children);
+        Assert.Same(outer, Assert.Single(containers));
+    }
+
+    [Fact]
+    public void FailedSaveUnlocksTheForm()
+    {
+        var cut = RenderEditor(new TableModelDto(), _ => throw new InvalidOperationException("Opslaan mislukt"));
+
+        Assert.Throws<InvalidOperationException>(() => cut.Find("form").Submit());
+        Assert.False(cut.Find("button[type=submit]").HasAttribute("disabled"));
+        Assert.False(cut.Find("#naam").HasAttribute("disabled"));
+    }
+
+    [Fact]
     public void MovesPastTheEndsAndRemovalsOfOthersChangeNothing()
     {
         var first = new TableColumnDto { Name = "A", DataType = new TextTypeDto() };

@@ -17,9 +17,9 @@ public class DataSetEditorTests : LandarelContext
     public void TableSetIsEditedInTheGrid()
     {
         Organisatie.Medewerkers.AddRange([new MedewerkerDto { Id = 1, Naam = "Anna" }, new MedewerkerDto { Id = 2, Naam = "Bram" }]);
+        // A new model and set, not yet saved, have Id 0.
         var model = new TableModelDto
         {
-            Id = 10,
             Columns =
             [
                 new() { Id = 11, Name = "Omschrijving", DataType = new TextTypeDto { SingleLine = true } },
@@ -33,7 +33,6 @@ public class DataSetEditorTests : LandarelContext
         };
         var set = new TableSetDto
         {
-            Id = 20,
             Rows = [new() { Columns = [new() { ModelId = 11, StringValue = "Bureau" }, new() { ModelId = 13, IntValue = 1 }, new() { ModelId = 14, IntValue = 2 }, new() { ModelId = 15, IntValue = 2 }, new() { ModelId = 16, IntValue = 150 }, new() { ModelId = 17 }] }],
         };
         DataSetDto? changed = null;

@@ -26,7 +26,7 @@ public abstract class LandarelContext : BunitContext
         Services.AddSingleton(Organisatie);
         Services.AddSingleton(Risico);
         JSInterop.SetupVoid("showToast", _ => true);
-        JSInterop.Setup<object>("open", _ => true);
+        JSInterop.SetupVoid("open", _ => true);
     }
 
     /// <summary>

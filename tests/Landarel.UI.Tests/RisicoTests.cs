@@ -29,6 +29,13 @@ public class RisicoTests : LandarelContext
 
         var again = Render<RisicoBeoordelingComponent>(p => p.Add(f => f.Risicosoort, new RisicosoortDto { Id = 3 }));
         again.WaitForAssertion(() => Assert.Equal("Komt zelden voor", again.Find("input[placeholder='Klein']").GetAttribute("value")));
+
+        // Another company starts blank and saves its own assessment.
+        var other = Render<RisicoBeoordelingComponent>(p => p.Add(f => f.BedrijfId, 7).Add(f => f.Risicosoort, new RisicosoortDto { Id = 3 }));
+        other.WaitForAssertion(() => Assert.Equal("", other.Find("input[placeholder='Klein']").GetAttribute("value")));
+        Act(other, () => other.Find("input[placeholder='Klein']").Change("Vaak"));
+        other.WaitForAssertion(() => Assert.Equal("Vaak", Risico.GetRisicobeoordeling(3, 7)?.Kansbeoordelingen[KansWaarde.Klein]));
+        Assert.Equal("Komt zelden voor", Risico.GetRisicobeoordeling(3, 0)!.Kansbeoordelingen[KansWaarde.Klein]);
     }
 
     [Fact]

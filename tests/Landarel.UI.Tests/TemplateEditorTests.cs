@@ -62,6 +62,28 @@ public class TemplateEditorTests : BunitContext
     }
 
     [Fact]
+    public void ItemEditorHandsOnTheChangedItem()
+    {
+        var paragraph = new ParagraphDto();
+        ContentItemDto? changed = null;
+        var cut = Render<ContentItemEditor>(p => p.Add(f => f.Item, paragraph).Add(f => f.ItemChanged, value => changed = value));
+
+        cut.FindAll("button").First(f => f.TextContent.Trim() == "Tekstvak toevoegen").Click();
+
+        Assert.Single(paragraph.Children);
+        Assert.Same(paragraph, changed);
+    }
+
+    [Fact]
+    public void FailedSaveUnlocksTheForm()
+    {
+        var cut = Render<TemplateEditor>(p => p.Add(f => f.Template, new TemplateDto()).Add(f => f.OnSave, _ => throw new InvalidOperationException("Opslaan mislukt")));
+
+        Assert.Throws<InvalidOperationException>(() => cut.Find("form").Submit());
+        Assert.False(cut.Find("#naam").HasAttribute("disabled"));
+    }
+
+    [Fact]
     public void MovesPastTheEndsAndRemovalsOfOthersChangeNothing()
     {
         var paragraph = new ParagraphDto { Children = [new TextboxDto(), new TextboxDto()] };

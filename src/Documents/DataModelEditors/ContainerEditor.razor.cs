@@ -75,8 +75,9 @@ public class ContainerEditor : ComponentBase
             {
                 builder.OpenComponent<ContainerEditor>(13);
                 builder.AddComponentParameter(14, "Container", subContainer);
+                // A change in the nested container is a change in this one too.
                 builder.AddComponentParameter(15, "ContainerChanged",
-                    EventCallback.Factory.Create<ContainerDto>(this, value => subContainer = value));
+                    EventCallback.Factory.Create<ContainerDto>(this, async value => { Container!.Children[index] = value; await ContainerChanged.InvokeAsync(Container); }));
                 builder.AddComponentParameter(16, "ContainerExpression",
                     (Expression<Func<ContainerDto>>)(() => subContainer));
                 // A nested container is a child like any other, so this container moves and
@@ -121,9 +122,9 @@ public class ContainerEditor : ComponentBase
                 builder.AddComponentParameter(36, "OnDelete", EventCallback.Factory.Create(this, () => OnRemoveItem(child!)));
                 builder.AddComponentParameter(37, "DataType", Container.Children[index]);
                 // Writes the edited value back into the same slot by index, so a replaced field
-                // object keeps its position in the list.
+                // object keeps its position in the list, and then raises ContainerChanged.
                 builder.AddComponentParameter(38, "DataTypeChanged",
-                    EventCallback.Factory.Create<DataTypeDto>(this, value => Container!.Children[index] = value));
+                    EventCallback.Factory.Create<DataTypeDto>(this, async value => { Container!.Children[index] = value; await ContainerChanged.InvokeAsync(Container); }));
                 builder.AddComponentParameter(39, "DataTypeExpression",
                     (Expression<Func<DataTypeDto>>)(() => Container!.Children[index]));
                 builder.CloseComponent();
@@ -155,7 +156,7 @@ public class ContainerEditor : ComponentBase
                     if (dataType != null)
                     {
                         Container.Children.Add(dataType);
-                        await ContainerChanged.InvokeAsync();
+                        await ContainerChanged.InvokeAsync(Container);
                         args.IsSucceeded = true;
                     }
                 }
@@ -170,7 +171,7 @@ public class ContainerEditor : ComponentBase
         if (Container != null && Container.Children.Contains(item))
         {
             Container.Children.Remove(item);
-            await ContainerChanged.InvokeAsync();
+            await ContainerChanged.InvokeAsync(Container);
         }
     }
 
@@ -185,7 +186,7 @@ public class ContainerEditor : ComponentBase
             {
                 Container.Children.RemoveAt(idx);
                 Container.Children.Insert(idx - 1, item);
-                await ContainerChanged.InvokeAsync();
+                await ContainerChanged.InvokeAsync(Container);
             }
         }
     }
@@ -201,7 +202,7 @@ public class ContainerEditor : ComponentBase
             {
                 Container.Children.RemoveAt(idx);
                 Container.Children.Insert(idx + 1, item);
-                await ContainerChanged.InvokeAsync();
+                await ContainerChanged.InvokeAsync(Container);
             }
         }
     }

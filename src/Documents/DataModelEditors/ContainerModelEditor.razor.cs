@@ -51,7 +51,7 @@ public class ContainerModelEditor : ComponentBase
             builder.AddComponentParameter(7, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, RemoveContainer));
             builder.AddComponentParameter(8, "Container", child);
             builder.AddComponentParameter(9, "ContainerChanged",
-                EventCallback.Factory.Create<ContainerDto>(this, value => child = value));
+                EventCallback.Factory.Create<ContainerDto>(this, value => ModelChanged.InvokeAsync(Model)));
             builder.AddComponentParameter(10, "ContainerExpression",
                 (Expression<Func<ContainerDto>>)(() => child));
             builder.CloseComponent();
@@ -111,7 +111,7 @@ public class ContainerModelEditor : ComponentBase
                     {
                         Model.Children.RemoveAt(idx);
                         Model.Children.Insert(idx - 1, item);
-                        await ModelChanged.InvokeAsync();
+                        await ModelChanged.InvokeAsync(Model);
                     }
                 }
             }
@@ -133,7 +133,7 @@ public class ContainerModelEditor : ComponentBase
                     {
                         Model.Children.RemoveAt(idx);
                         Model.Children.Insert(idx + 1, item);
-                        await ModelChanged.InvokeAsync();
+                        await ModelChanged.InvokeAsync(Model);
                     }
                 }
             }

@@ -160,7 +160,7 @@ public class ContainerModelMenu : ComponentBase
 
         // This is set only when a container is present. It controls whether the trash button
         // appears.
-        _remove = Container is null ? null : new(TypeInfo.Icons[type], $"{TypeInfo.Icons[type]} verwijderen");
+        _remove = Container is null ? null : new(TypeInfo.Icons[type], $"{TypeInfo.Titles[type]} verwijderen");
     }
 
     /// <summary>

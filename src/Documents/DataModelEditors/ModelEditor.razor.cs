@@ -138,12 +138,16 @@ public class ModelEditor : ComponentBase
                 {
                     // Sorting by Id after Name gives templates with equal names a fixed order.
                     var templates = _templateService.GetAll().OrderBy(f => f.Name).ThenBy(f=>f.Id);
+                    // Filled apart and then put in place whole, so a render never reads it while
+                    // it is being written.
+                    var loaded = new Dictionary<int, string>();
                     foreach (var template in templates)
                     {
                         // The indexer lets a duplicate id overwrite the earlier name instead of
                         // throwing, as Add would.
-                        _templates[template.Id] = template.Name;
+                        loaded[template.Id] = template.Name;
                     }
+                    _templates = loaded;
                 }
                 catch (Exception)
                 {
@@ -155,14 +159,20 @@ public class ModelEditor : ComponentBase
 
         /// <summary>
         /// Setting _isSaving before the first await lets the render after the handler's synchronous
-        /// part show the spinner and disable the inputs. Blazor does not wait for an async void
-        /// handler, so StateHasChanged is needed to re-enable them once OnSave completes.
+        /// part show the spinner and disable the inputs. Once OnSave completes, or throws, they are
+        /// enabled again; an exception goes on to Blazor, which awaits this handler.
         /// </summary>
-        private async void OnValidSubmit()
+        private async Task OnValidSubmit()
         {
             _isSaving = true;
-            await OnSave.InvokeAsync(Model);
-            _isSaving = false;
-            StateHasChanged();
+            try
+            {
+                await OnSave.InvokeAsync(Model);
+            }
+            finally
+            {
+                _isSaving = false;
+                StateHasChanged();
+            }
         }
 }

@@ -197,7 +197,7 @@ public class TableEditor : ComponentBase
                     if (ctor.Invoke(null) is DataTypeDto type)
                     {
                         Table.Columns.Add(new TableColumnDto { DataType = type });
-                        await TableChanged.InvokeAsync();
+                        await TableChanged.InvokeAsync(Table);
                     }
                 }
             }
@@ -209,7 +209,7 @@ public class TableEditor : ComponentBase
         if (Table != null)
         {
             Table.Columns.Remove(column);
-            await TableChanged.InvokeAsync();
+            await TableChanged.InvokeAsync(Table);
         }
     }
     
@@ -228,7 +228,7 @@ public class TableEditor : ComponentBase
                 // removes it at 2, giving [A,B], then inserts it at 1, giving [A,C,B].
                 Table.Columns.RemoveAt(index);
                 Table.Columns.Insert(index - 1, column);
-                await TableChanged.InvokeAsync();
+                await TableChanged.InvokeAsync(Table);
             }
         }
     }
@@ -248,7 +248,7 @@ public class TableEditor : ComponentBase
                 // [B,A,C].
                 Table.Columns.RemoveAt(index);
                 Table.Columns.Insert(index + 1, column);
-                await TableChanged.InvokeAsync();
+                await TableChanged.InvokeAsync(Table);
             }
         }
     }

@@ -48,15 +48,20 @@ namespace Landarel.UI.Documents.DataSetEditors
             // Templates are cleared first so the download buttons never show templates belonging
             // to a previous model.
             _templates = null;
-            if (DataModel != null && DataModel.TemplateIds.Any())
+            var dataModel = DataModel;
+            if (dataModel != null && dataModel.TemplateIds.Any())
             {
                 await Task.Run(() =>
                 {
                     try
                     {
                         // The service call runs on a worker thread; a failure is logged and leaves
-                        // the template list null.
-                        _templates = _templateService.GetByIds(DataModel.TemplateIds);
+                        // the template list null. A fetch for a model since replaced is dropped.
+                        var templates = _templateService.GetByIds(dataModel.TemplateIds);
+                        if (dataModel == DataModel)
+                        {
+                            _templates = templates;
+                        }
                     }
                     catch (Exception ex)
                     {

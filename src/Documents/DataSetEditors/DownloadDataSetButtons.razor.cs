@@ -41,7 +41,7 @@ public partial class DownloadDataSetButtons
         {
             // Opens the download endpoint in a new browser tab through window.open; the data set,
             // template and company ids travel as query parameters.
-            await _jsRuntime.InvokeAsync<object>(
+            await _jsRuntime.InvokeVoidAsync(
                   "open", $"_download?DataSetId={DataSet.Id}&TemplateId={template.Id}&BedrijfId={BedrijfId}", "_blank");
         }
         catch (Exception ex)

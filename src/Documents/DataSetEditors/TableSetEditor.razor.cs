@@ -81,14 +81,14 @@ namespace Landarel.UI.Documents.DataSetEditors
                 }
 
                 // Stel datamodel in
-                if (_dataModelId != (DataModel?.Id ?? 0))
+                if (_adaptor.DataModel != DataModel)
                 {
                     _dataModelId = DataModel?.Id ?? 0;
                     _adaptor.DataModel = DataModel;
                 }
 
                 // Stel tabel in
-                if (_tableId != (Table?.Id ?? 0))
+                if (_adaptor.Table != Table)
                 {
                     _tableId = Table?.Id ?? 0;
                     _adaptor.Table = Table;

@@ -78,7 +78,7 @@ public class ContentItemEditor
                 // itself which controls it locks.
                 builder.AddComponentParameter(4, "disabled", disabled);
                 builder.AddComponentParameter(5, "Paragraph", paragraph);
-                builder.AddComponentParameter(6, "ParagraphChanged", EventCallback.Factory.Create<ParagraphDto>(this, value => paragraph = value));
+                builder.AddComponentParameter(6, "ParagraphChanged", EventCallback.Factory.Create<ParagraphDto>(this, value => ItemChanged.InvokeAsync(value)));
                 // The expression points at the pattern variable, which holds the same instance as
                 // Item. It gives the child's binding a field identifier to attach validation to.
                 builder.AddComponentParameter(7, "ParagraphExpression", (Expression<Func<ParagraphDto>>)(() => paragraph));
@@ -94,7 +94,7 @@ public class ContentItemEditor
                 builder.AddComponentParameter(11, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
                 builder.AddComponentParameter(12, "disabled", disabled);
                 builder.AddComponentParameter(13, "Textbox", textbox);
-                builder.AddComponentParameter(14, "TextboxChanged", EventCallback.Factory.Create<TextboxDto>(this, value => textbox = value));
+                builder.AddComponentParameter(14, "TextboxChanged", EventCallback.Factory.Create<TextboxDto>(this, value => ItemChanged.InvokeAsync(value)));
                 builder.AddComponentParameter(15, "TextboxExpression", (Expression<Func<TextboxDto>>)(() => textbox));
                 builder.CloseComponent();
                 break;
@@ -106,7 +106,7 @@ public class ContentItemEditor
                 builder.AddComponentParameter(19, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
                 builder.AddComponentParameter(20, "disabled", disabled);
                 builder.AddComponentParameter(21, "Table", table);
-                builder.AddComponentParameter(22, "TableChanged", EventCallback.Factory.Create<TableDto>(this, value => table = value));
+                builder.AddComponentParameter(22, "TableChanged", EventCallback.Factory.Create<TableDto>(this, value => ItemChanged.InvokeAsync(value)));
                 builder.AddComponentParameter(23, "TableExpression", (Expression<Func<TableDto>>)(() => table));
                 builder.CloseComponent();
                 break;
@@ -120,7 +120,7 @@ public class ContentItemEditor
                 builder.AddComponentParameter(27, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
                 builder.AddComponentParameter(28, "disabled", disabled);
                 builder.AddComponentParameter(29, "Column", tableColumn);
-                builder.AddComponentParameter(30, "ColumnChanged", EventCallback.Factory.Create<TableColumnDto>(this, value => tableColumn = value));
+                builder.AddComponentParameter(30, "ColumnChanged", EventCallback.Factory.Create<TableColumnDto>(this, value => ItemChanged.InvokeAsync(value)));
                 builder.AddComponentParameter(31, "ColumnExpression", (Expression<Func<TableColumnDto>>)(() => tableColumn));
                 builder.CloseComponent();
                 break;

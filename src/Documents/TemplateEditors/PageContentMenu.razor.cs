@@ -38,7 +38,7 @@ namespace Landarel.UI.Documents.TemplateEditors
             {
                 _add.Add(new MenuItem(ItemInfo.Icons[type.Name], $"{ItemInfo.Titles[type.Name]} toevoegen", type));
             }
-            _remove = (ContentItem == null) ? null : new MenuItem(ItemInfo.Icons[typename], $"{ItemInfo.Icons[typename]} verwijderen");
+            _remove = (ContentItem == null) ? null : new MenuItem(ItemInfo.Icons[typename], $"{ItemInfo.Titles[typename]} verwijderen");
         }
 
         private async void AddItem(MenuItem menuItem)

@@ -24,13 +24,17 @@ namespace Landarel.UI.Documents.TemplateEditors
         async Task OnValidSubmit()
         {
             _isSaving = true;
-            // If OnSave throws, _isSaving stays true and the form stays locked until the component
-            // is rebuilt.
-            await OnSave.InvokeAsync(Template);
-            _isSaving = false;
-            // StateHasChanged is called explicitly so the spinner is hidden and the inputs are
-            // enabled again after the await finishes.
-            StateHasChanged();
+            try
+            {
+                await OnSave.InvokeAsync(Template);
+            }
+            finally
+            {
+                // Also when OnSave throws, the spinner is hidden and the inputs are enabled again
+                // after the await finishes.
+                _isSaving = false;
+                StateHasChanged();
+            }
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)

@@ -55,8 +55,6 @@ namespace Landarel.UI.Documents.TemplateEditors
                 // raised.
                 __builder.AddComponentParameter(16, "ValueChanged", EventCallback.Factory.Create<string>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Textbox.Text = __value, Textbox.Text)));
                 __builder.AddComponentParameter(17, "ValueExpression", (System.Linq.Expressions.Expression<Func<string?>>)(() => Textbox.Text));
-                // The disabled parameter is not passed to the rich text editor. Only the menu
-                // honours it.
                 __builder.AddAttribute(18, "ChildContent", (RenderFragment)((__builder2) =>
                 {
                     __builder2.OpenComponent<global::Syncfusion.Blazor.RichTextEditor.RichTextEditorToolbarSettings>(19);
@@ -73,6 +71,7 @@ namespace Landarel.UI.Documents.TemplateEditors
                     __builder2.AddComponentParameter(25, "Prompt", (bool)(false));
                     __builder2.CloseComponent();
                 }));
+                __builder.AddComponentParameter(26, "Enabled", !disabled);
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.CloseElement();
