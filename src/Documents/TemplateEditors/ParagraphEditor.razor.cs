@@ -15,7 +15,7 @@ namespace Landarel.UI.Documents.TemplateEditors
         public EventCallback<ParagraphDto> ParagraphChanged { get; set; }
 
         [Parameter]
-        public System.Linq.Expressions.Expression<Func<ParagraphDto>> ParagraphExpression { get; set; }
+        public Expression<Func<ParagraphDto>> ParagraphExpression { get; set; }
 
         [Parameter]
         public bool disabled { get; set; } = false;

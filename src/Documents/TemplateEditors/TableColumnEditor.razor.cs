@@ -19,7 +19,7 @@ namespace Landarel.UI.Documents.TemplateEditors
         public EventCallback<TableColumnDto> ColumnChanged { get; set; }
 
         [Parameter]
-        public System.Linq.Expressions.Expression<Func<TableColumnDto>>? ColumnExpression { get; set; }
+        public Expression<Func<TableColumnDto>>? ColumnExpression { get; set; }
 
         [Parameter]
         public bool disabled { get; set; } = false;

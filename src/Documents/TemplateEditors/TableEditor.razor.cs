@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Landarel.Dto.Documents.Templates;
 using System.Linq.Expressions;
@@ -76,115 +77,110 @@ namespace Landarel.UI.Documents.TemplateEditors
             await TableChanged.InvokeAsync(Table);
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             if (Table is not null)
             {
-                __builder.OpenElement(0, "div");
-                __builder.AddAttribute(1, "class", "d-flex p-2 border");
-                __builder.OpenElement(2, "div");
-                __builder.AddAttribute(3, "class", "p-2 flex-shrink-1");
-                __builder.OpenComponent<PageContentMenu>(4);
+                builder.OpenElement(0, "div");
+                builder.AddAttribute(1, "class", "d-flex p-2 border");
+                builder.OpenElement(2, "div");
+                builder.AddAttribute(3, "class", "p-2 flex-shrink-1");
+                builder.OpenComponent<PageContentMenu>(4);
                 // The table is handed over as its ContentItemDto base, so the menu works the same
                 // for tables and text boxes.
-                __builder.AddComponentParameter(5, "ContentItem", (global::Landarel.Dto.Documents.Templates.ContentItemDto?)(Table));
-                __builder.AddComponentParameter(6, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, OnUp));
-                __builder.AddComponentParameter(7, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, OnDown));
+                builder.AddComponentParameter(5, "ContentItem", (ContentItemDto)Table);
+                builder.AddComponentParameter(6, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, OnUp));
+                builder.AddComponentParameter(7, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, OnDown));
                 // Only the add action goes to a local handler. Up, down and remove of the whole
                 // table are passed straight through to the parent.
-                __builder.AddComponentParameter(8, "OnAdd", EventCallback.Factory.Create<EditEventArgs>(this, OnAddColumn));
-                __builder.AddComponentParameter(9, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
-                __builder.AddComponentParameter(10, "disabled", (bool)(disabled));
-                __builder.CloseComponent();
-                __builder.CloseElement();
-                __builder.AddMarkupContent(11, "\r\n        ");
-                __builder.OpenElement(12, "div");
-                __builder.AddAttribute(13, "class", "p-2 w-100");
-                __builder.OpenComponent<global::Microsoft.AspNetCore.Components.Forms.InputText>(14);
-                __builder.AddComponentParameter(15, "class", "form-control");
-                __builder.AddComponentParameter(16, "placeholder", "Naam...");
-                __builder.AddComponentParameter(17, "disabled", (bool)(disabled));
-                __builder.AddComponentParameter(18, "Value", (string?)(Table.Name));
+                builder.AddComponentParameter(8, "OnAdd", EventCallback.Factory.Create<EditEventArgs>(this, OnAddColumn));
+                builder.AddComponentParameter(9, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
+                builder.AddComponentParameter(10, "disabled", disabled);
+                builder.CloseComponent();
+                builder.CloseElement();
+                builder.AddMarkupContent(11, "\r\n        ");
+                builder.OpenElement(12, "div");
+                builder.AddAttribute(13, "class", "p-2 w-100");
+                builder.OpenComponent<InputText>(14);
+                builder.AddComponentParameter(15, "class", "form-control");
+                builder.AddComponentParameter(16, "placeholder", "Naam...");
+                builder.AddComponentParameter(17, "disabled", disabled);
+                builder.AddComponentParameter(18, "Value", Table.Name);
                 // Typing writes into Table.Name in place, so the shared TableDto changes without
                 // TableChanged being raised.
-                __builder.AddComponentParameter(19, "ValueChanged", EventCallback.Factory.Create<string>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Table.Name = __value, Table.Name)));
-                __builder.AddComponentParameter(20, "ValueExpression", (System.Linq.Expressions.Expression<Func<string?>>)(() => Table.Name));
-                __builder.CloseComponent();
+                builder.AddComponentParameter(19, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Table.Name = value));
+                builder.AddComponentParameter(20, "ValueExpression", (Expression<Func<string?>>)(() => Table.Name));
+                builder.CloseComponent();
+                for (int i = 0; i < Table.Columns.Count; i++)
                 {
-                    int i = 0;
-                    while (i < Table.Columns.Count)
-                    {
-                        // The lambdas below must capture this copy, not i. The loop variable has
-                        // moved past the end by the time a callback runs.
-                        int index = i;
-                        // Every column editor uses the same sequence number. The diff then matches
-                        // them by position, so removing a column in the middle reuses the later
-                        // editors for shifted items.
-                        __builder.OpenComponent<TableColumnEditor>(21);
-                        __builder.AddComponentParameter(22, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemoveColumn));
-                        __builder.AddComponentParameter(62, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, args => MoveColumn(args, -1)));
-                        __builder.AddComponentParameter(63, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, args => MoveColumn(args, 1)));
-                        __builder.AddComponentParameter(23, "disabled", (bool)(disabled));
-                        __builder.AddComponentParameter(24, "Column", (TableColumnDto?)(Table.Columns[i]));
-                        // The write-back goes by index. If the column list changes between render
-                        // and callback, the value can land on a different column.
-                        __builder.AddComponentParameter(25, "ColumnChanged", EventCallback.Factory.Create<TableColumnDto>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Table.Columns[index] = __value, Table.Columns[i])));
-                        __builder.AddComponentParameter(26, "ColumnExpression", (System.Linq.Expressions.Expression<Func<TableColumnDto?>>)(() => Table.Columns[index]));
-                        __builder.CloseComponent();
-                        global::System.Int32 current = i;
-                        i = current + 1;
-                    }
+                    // The lambdas below must capture this copy, not i. The loop variable has
+                    // moved past the end by the time a callback runs.
+                    int index = i;
+                    // Every column editor uses the same sequence number. The diff then matches
+                    // them by position, so removing a column in the middle reuses the later
+                    // editors for shifted items.
+                    builder.OpenComponent<TableColumnEditor>(21);
+                    builder.AddComponentParameter(22, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemoveColumn));
+                    builder.AddComponentParameter(62, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, args => MoveColumn(args, -1)));
+                    builder.AddComponentParameter(63, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, args => MoveColumn(args, 1)));
+                    builder.AddComponentParameter(23, "disabled", disabled);
+                    builder.AddComponentParameter(24, "Column", Table.Columns[i]);
+                    // The write-back goes by index. If the column list changes between render
+                    // and callback, the value can land on a different column.
+                    builder.AddComponentParameter(25, "ColumnChanged", EventCallback.Factory.Create<TableColumnDto>(this, value => Table.Columns[index] = value));
+                    builder.AddComponentParameter(26, "ColumnExpression", (Expression<Func<TableColumnDto?>>)(() => Table.Columns[index]));
+                    builder.CloseComponent();
                 }
-                __builder.CloseElement();
-                __builder.AddMarkupContent(27, "\r\n        ");
-                __builder.OpenElement(28, "div");
-                __builder.AddAttribute(29, "class", "ps-2 flex-shrink-1 text-nowrap");
-                __builder.OpenElement(30, "i");
-                __builder.AddAttribute(31, "class", "bi bi-gear rb-clickable");
-                __builder.AddAttribute(32, "data-bs-toggle", "offcanvas");
-                __builder.AddAttribute(33, "data-bs-target", "#" + (_canvasId));
-                __builder.AddAttribute(34, "aria-controls", (string?)(_canvasId));
-                __builder.CloseElement();
-                __builder.CloseElement();
-                __builder.CloseElement();
-                __builder.OpenElement(35, "div");
-                __builder.AddAttribute(36, "class", "offcanvas offcanvas-start");
-                __builder.AddAttribute(37, "tabindex", "-1");
-                __builder.AddAttribute(38, "id", (string?)(_canvasId));
-                __builder.AddAttribute(39, "aria-labelledby", "label_" + (_canvasId));
-                __builder.OpenElement(40, "div");
-                __builder.AddAttribute(41, "class", "offcanvas-header");
-                __builder.OpenElement(42, "h5");
-                __builder.AddAttribute(43, "class", "offcanvas-title");
-                __builder.AddAttribute(44, "id", "label_" + (_canvasId));
-                __builder.AddContent(45, "Tabel instellingen");
-                __builder.CloseElement();
+                builder.CloseElement();
+                builder.AddMarkupContent(27, "\r\n        ");
+                builder.OpenElement(28, "div");
+                builder.AddAttribute(29, "class", "ps-2 flex-shrink-1 text-nowrap");
+                builder.OpenElement(30, "i");
+                builder.AddAttribute(31, "class", "bi bi-gear rb-clickable");
+                builder.AddAttribute(32, "data-bs-toggle", "offcanvas");
+                builder.AddAttribute(33, "data-bs-target", "#" + _canvasId);
+                builder.AddAttribute(34, "aria-controls", _canvasId);
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.OpenElement(35, "div");
+                builder.AddAttribute(36, "class", "offcanvas offcanvas-start");
+                builder.AddAttribute(37, "tabindex", "-1");
+                builder.AddAttribute(38, "id", _canvasId);
+                builder.AddAttribute(39, "aria-labelledby", "label_" + _canvasId);
+                builder.OpenElement(40, "div");
+                builder.AddAttribute(41, "class", "offcanvas-header");
+                builder.OpenElement(42, "h5");
+                builder.AddAttribute(43, "class", "offcanvas-title");
+                builder.AddAttribute(44, "id", "label_" + _canvasId);
+                builder.AddContent(45, "Tabel instellingen");
+                builder.CloseElement();
                 // The close buttons use Bootstrap's data-bs-dismiss and need no server round trip.
                 // The panel's state lives only in the browser.
-                __builder.AddMarkupContent(46, "\r\n            <button type=\"button\" class=\"btn-close\" data-bs-dismiss=\"offcanvas\" aria-label=\"Close\"></button>");
-                __builder.CloseElement();
-                __builder.AddMarkupContent(47, "\r\n        ");
-                __builder.OpenElement(48, "div");
-                __builder.AddAttribute(49, "class", "offcanvas-body");
-                __builder.OpenElement(50, "div");
-                __builder.AddAttribute(51, "class", "row mb-3");
-                __builder.OpenElement(52, "label");
-                __builder.AddAttribute(53, "class", "form-label");
-                __builder.AddMarkupContent(54, "\r\n                    Bron:\r\n                    ");
-                __builder.OpenComponent<global::Microsoft.AspNetCore.Components.Forms.InputText>(55);
-                __builder.AddComponentParameter(56, "class", "form-control");
+                builder.AddMarkupContent(46, "\r\n            <button type=\"button\" class=\"btn-close\" data-bs-dismiss=\"offcanvas\" aria-label=\"Close\"></button>");
+                builder.CloseElement();
+                builder.AddMarkupContent(47, "\r\n        ");
+                builder.OpenElement(48, "div");
+                builder.AddAttribute(49, "class", "offcanvas-body");
+                builder.OpenElement(50, "div");
+                builder.AddAttribute(51, "class", "row mb-3");
+                builder.OpenElement(52, "label");
+                builder.AddAttribute(53, "class", "form-label");
+                builder.AddMarkupContent(54, "\r\n                    Bron:\r\n                    ");
+                builder.OpenComponent<InputText>(55);
+                builder.AddComponentParameter(56, "class", "form-control");
                 // Bron has no disabled binding, so the source can still be edited while the editor
                 // is disabled.
-                __builder.AddComponentParameter(57, "Value", (string?)(Table.Bron));
-                __builder.AddComponentParameter(58, "ValueChanged", EventCallback.Factory.Create<string>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Table.Bron = __value, Table.Bron)));
-                __builder.AddComponentParameter(59, "ValueExpression", (System.Linq.Expressions.Expression<Func<string?>>)(() => Table.Bron));
-                __builder.CloseComponent();
-                __builder.CloseElement();
-                __builder.CloseElement();
-                __builder.AddMarkupContent(60, "\r\n            ");
-                __builder.AddMarkupContent(61, "<div class=\"mb-3\"><button type=\"button\" class=\"btn btn-primary\" data-bs-dismiss=\"offcanvas\">Sluiten</button></div>");
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.AddComponentParameter(57, "Value", Table.Bron);
+                builder.AddComponentParameter(58, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Table.Bron = value));
+                builder.AddComponentParameter(59, "ValueExpression", (Expression<Func<string?>>)(() => Table.Bron));
+                builder.CloseComponent();
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.AddMarkupContent(60, "\r\n            ");
+                builder.AddMarkupContent(61, "<div class=\"mb-3\"><button type=\"button\" class=\"btn btn-primary\" data-bs-dismiss=\"offcanvas\">Sluiten</button></div>");
+                builder.CloseElement();
+                builder.CloseElement();
             }
         }
     }

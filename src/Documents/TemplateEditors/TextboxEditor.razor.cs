@@ -25,56 +25,56 @@ namespace Landarel.UI.Documents.TemplateEditors
 
         [Parameter] public EventCallback<EditEventArgs> OnDown { get; set; }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             if (Textbox is not null)
             {
-                __builder.OpenElement(0, "div");
-                __builder.AddAttribute(1, "class", "d-flex p-2 border");
-                __builder.OpenElement(2, "div");
-                __builder.AddAttribute(3, "class", "p-2 flex-shrink-1");
-                __builder.OpenComponent<PageContentMenu>(4);
+                builder.OpenElement(0, "div");
+                builder.AddAttribute(1, "class", "d-flex p-2 border");
+                builder.OpenElement(2, "div");
+                builder.AddAttribute(3, "class", "p-2 flex-shrink-1");
+                builder.OpenComponent<PageContentMenu>(4);
                 // The text box is passed as its ContentItemDto base, so the shared menu gets no
                 // add action. Only up, down and remove are wired.
-                __builder.AddComponentParameter(5, "ContentItem", (global::Landarel.Dto.Documents.Templates.ContentItemDto?)(Textbox));
-                __builder.AddComponentParameter(6, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, OnUp));
-                __builder.AddComponentParameter(7, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, OnDown));
-                __builder.AddComponentParameter(8, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
-                __builder.AddComponentParameter(9, "disabled", (bool)(disabled));
-                __builder.CloseComponent();
-                __builder.CloseElement();
-                __builder.AddMarkupContent(10, "\r\n        ");
-                __builder.OpenElement(11, "div");
-                __builder.AddAttribute(12, "class", "p-2 w-100");
-                __builder.OpenComponent<global::Syncfusion.Blazor.RichTextEditor.SfRichTextEditor>(13);
+                builder.AddComponentParameter(5, "ContentItem", (ContentItemDto)Textbox);
+                builder.AddComponentParameter(6, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, OnUp));
+                builder.AddComponentParameter(7, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, OnDown));
+                builder.AddComponentParameter(8, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemove));
+                builder.AddComponentParameter(9, "disabled", disabled);
+                builder.CloseComponent();
+                builder.CloseElement();
+                builder.AddMarkupContent(10, "\r\n        ");
+                builder.OpenElement(11, "div");
+                builder.AddAttribute(12, "class", "p-2 w-100");
+                builder.OpenComponent<SfRichTextEditor>(13);
                 // With AutoSaveOnIdle off, the editor updates its value only on its own change
                 // event, not while the user types.
-                __builder.AddComponentParameter(14, "AutoSaveOnIdle", (bool)(false));
-                __builder.AddComponentParameter(15, "Value", (string?)(Textbox.Text));
+                builder.AddComponentParameter(14, "AutoSaveOnIdle", false);
+                builder.AddComponentParameter(15, "Value", Textbox.Text);
                 // Text is written into the shared TextboxDto in place, and TextboxChanged is not
                 // raised.
-                __builder.AddComponentParameter(16, "ValueChanged", EventCallback.Factory.Create<string>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Textbox.Text = __value, Textbox.Text)));
-                __builder.AddComponentParameter(17, "ValueExpression", (System.Linq.Expressions.Expression<Func<string?>>)(() => Textbox.Text));
-                __builder.AddAttribute(18, "ChildContent", (RenderFragment)((__builder2) =>
+                builder.AddComponentParameter(16, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Textbox.Text = value));
+                builder.AddComponentParameter(17, "ValueExpression", (Expression<Func<string?>>)(() => Textbox.Text));
+                builder.AddAttribute(18, "ChildContent", (RenderFragment)(settings =>
                 {
-                    __builder2.OpenComponent<global::Syncfusion.Blazor.RichTextEditor.RichTextEditorToolbarSettings>(19);
+                    settings.OpenComponent<RichTextEditorToolbarSettings>(19);
                     // The toolbar items are taken from a shared list, so changing DefaultSettings
                     // affects every text box.
-                    __builder2.AddComponentParameter(20, "Items", (global::System.Collections.Generic.List<global::Syncfusion.Blazor.RichTextEditor.ToolbarItemModel>?)(DefaultSettings.RichTextEditorTools));
-                    __builder2.AddComponentParameter(21, "Type", (global::Syncfusion.Blazor.RichTextEditor.ToolbarType)(ToolbarType.MultiRow));
-                    __builder2.CloseComponent();
-                    __builder2.AddMarkupContent(22, "\r\n                ");
-                    __builder2.OpenComponent<global::Syncfusion.Blazor.RichTextEditor.RichTextEditorPasteCleanupSettings>(23);
+                    settings.AddComponentParameter(20, "Items", DefaultSettings.RichTextEditorTools);
+                    settings.AddComponentParameter(21, "Type", ToolbarType.MultiRow);
+                    settings.CloseComponent();
+                    settings.AddMarkupContent(22, "\r\n                ");
+                    settings.OpenComponent<RichTextEditorPasteCleanupSettings>(23);
                     // Pasted content is turned into plain text without asking the user, so no
                     // outside formatting reaches the template.
-                    __builder2.AddComponentParameter(24, "PlainText", (bool)(true));
-                    __builder2.AddComponentParameter(25, "Prompt", (bool)(false));
-                    __builder2.CloseComponent();
+                    settings.AddComponentParameter(24, "PlainText", true);
+                    settings.AddComponentParameter(25, "Prompt", false);
+                    settings.CloseComponent();
                 }));
-                __builder.AddComponentParameter(26, "Enabled", !disabled);
-                __builder.CloseComponent();
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.AddComponentParameter(26, "Enabled", !disabled);
+                builder.CloseComponent();
+                builder.CloseElement();
+                builder.CloseElement();
             }
         }
     }
