@@ -9,95 +9,95 @@ namespace Landarel.UI.Documents.TemplateEditors;
 
 public class PageEditor : ComponentBase
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         // Nothing is rendered until a page has been supplied.
         if (Page != null)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "p-2");
-            __builder.OpenElement(2, "i");
-            __builder.AddAttribute(3, "class", "bi bi-gear rb-clickable");
-            __builder.AddAttribute(4, "data-bs-toggle", "offcanvas");
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "p-2");
+            builder.OpenElement(2, "i");
+            builder.AddAttribute(3, "class", "bi bi-gear rb-clickable");
+            builder.AddAttribute(4, "data-bs-toggle", "offcanvas");
             // Bootstrap reads data-bs-target as a selector, so the id needs a leading '#'.
-            __builder.AddAttribute(5, "data-bs-target", $"#{_canvasId}");
-            __builder.AddAttribute(6, "aria-controls", _canvasId);
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.AddAttribute(5, "data-bs-target", $"#{_canvasId}");
+            builder.AddAttribute(6, "aria-controls", _canvasId);
+            builder.CloseElement();
+            builder.CloseElement();
             for (var i = 0; i < Page.ContentItems.Count; i++)
             {
                 // Copy the loop counter so each item's lambdas capture their own index; a C#
                 // for-loop variable is shared, and without the copy every ItemChanged and
                 // ItemExpression would use the final value of i, which is Count.
                 var index = i;
-                __builder.OpenElement(7, "div");
-                __builder.AddAttribute(8, "class", "p-2 border");
-                __builder.OpenComponent<ContentItemEditor>(9);
-                __builder.AddComponentParameter(10, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, OnChildUp));
-                __builder.AddComponentParameter(11, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, OnChildDown));
-                __builder.AddComponentParameter(12, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemoveChild));
-                __builder.AddComponentParameter(13, "disabled", disabled);
-                __builder.AddComponentParameter(14, "Item", Page.ContentItems[index]);
-                __builder.AddComponentParameter(15, "ItemChanged", EventCallback.Factory.Create<ContentItemDto>(this, (ContentItemDto value) => Page.ContentItems[index] = value));
+                builder.OpenElement(7, "div");
+                builder.AddAttribute(8, "class", "p-2 border");
+                builder.OpenComponent<ContentItemEditor>(9);
+                builder.AddComponentParameter(10, "OnUp", EventCallback.Factory.Create<EditEventArgs>(this, OnChildUp));
+                builder.AddComponentParameter(11, "OnDown", EventCallback.Factory.Create<EditEventArgs>(this, OnChildDown));
+                builder.AddComponentParameter(12, "OnRemove", EventCallback.Factory.Create<EditEventArgs>(this, OnRemoveChild));
+                builder.AddComponentParameter(13, "disabled", disabled);
+                builder.AddComponentParameter(14, "Item", Page.ContentItems[index]);
+                builder.AddComponentParameter(15, "ItemChanged", EventCallback.Factory.Create<ContentItemDto>(this, (ContentItemDto value) => Page.ContentItems[index] = value));
                 // Points the child's edit context at this list slot, so field identification and
                 // validation refer to the page's item.
-                __builder.AddComponentParameter(16, "ItemExpression", (Expression<Func<ContentItemDto>>)(() => Page.ContentItems[index]));
-                __builder.CloseComponent();
-                __builder.CloseElement();
+                builder.AddComponentParameter(16, "ItemExpression", (Expression<Func<ContentItemDto>>)(() => Page.ContentItems[index]));
+                builder.CloseComponent();
+                builder.CloseElement();
             }
-            __builder.OpenElement(17, "div");
-            __builder.AddAttribute(18, "class", "d-flex");
-            __builder.OpenElement(19, "div");
-            __builder.AddAttribute(20, "class", "p-2");
-            __builder.OpenComponent<PageContentMenu>(21);
-            __builder.AddComponentParameter(22, "OnAdd", EventCallback.Factory.Create<EditEventArgs>(this, OnAddChild));
-            __builder.AddComponentParameter(23, "disabled", disabled);
-            __builder.CloseComponent();
-            __builder.CloseElement();
-            __builder.CloseElement();
-            __builder.OpenElement(24, "div");
-            __builder.AddAttribute(25, "class", "offcanvas offcanvas-start");
-            __builder.AddAttribute(26, "tabindex", "-1");
-            __builder.AddAttribute(27, "id", _canvasId);
-            __builder.AddAttribute(28, "aria-labelledby", $"label_{_canvasId}");
-            __builder.OpenElement(29, "div");
-            __builder.AddAttribute(30, "class", "offcanvas-header");
-            __builder.OpenElement(31, "h5");
-            __builder.AddAttribute(32, "class", "offcanvas-title");
-            __builder.AddAttribute(33, "id", $"label_{_canvasId}");
-            __builder.AddContent(34, "Paragraaf instellingen");
-            __builder.CloseElement();
-            __builder.AddMarkupContent(35, "<button type=\"button\" class=\"btn-close\" data-bs-dismiss=\"offcanvas\" aria-label=\"Close\"></button>");
-            __builder.CloseElement();
-            __builder.OpenElement(36, "div");
-            __builder.AddAttribute(37, "class", "offcanvas-body");
+            builder.OpenElement(17, "div");
+            builder.AddAttribute(18, "class", "d-flex");
+            builder.OpenElement(19, "div");
+            builder.AddAttribute(20, "class", "p-2");
+            builder.OpenComponent<PageContentMenu>(21);
+            builder.AddComponentParameter(22, "OnAdd", EventCallback.Factory.Create<EditEventArgs>(this, OnAddChild));
+            builder.AddComponentParameter(23, "disabled", disabled);
+            builder.CloseComponent();
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.OpenElement(24, "div");
+            builder.AddAttribute(25, "class", "offcanvas offcanvas-start");
+            builder.AddAttribute(26, "tabindex", "-1");
+            builder.AddAttribute(27, "id", _canvasId);
+            builder.AddAttribute(28, "aria-labelledby", $"label_{_canvasId}");
+            builder.OpenElement(29, "div");
+            builder.AddAttribute(30, "class", "offcanvas-header");
+            builder.OpenElement(31, "h5");
+            builder.AddAttribute(32, "class", "offcanvas-title");
+            builder.AddAttribute(33, "id", $"label_{_canvasId}");
+            builder.AddContent(34, "Paragraaf instellingen");
+            builder.CloseElement();
+            builder.AddMarkupContent(35, "<button type=\"button\" class=\"btn-close\" data-bs-dismiss=\"offcanvas\" aria-label=\"Close\"></button>");
+            builder.CloseElement();
+            builder.OpenElement(36, "div");
+            builder.AddAttribute(37, "class", "offcanvas-body");
 
-            __builder.OpenElement(38, "div");
-            __builder.AddAttribute(39, "class", "row mb-3");
-            __builder.OpenElement(40, "label");
-            __builder.AddAttribute(41, "class", "form-check-label");
-            __builder.AddContent(42, "Pagina formaat");
-            BuildEnumSelect<PageSize>(__builder, 43, Page.Size, value => Page.Size = value, () => Page.Size);
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.OpenElement(38, "div");
+            builder.AddAttribute(39, "class", "row mb-3");
+            builder.OpenElement(40, "label");
+            builder.AddAttribute(41, "class", "form-check-label");
+            builder.AddContent(42, "Pagina formaat");
+            BuildEnumSelect<PageSize>(builder, 43, Page.Size, value => Page.Size = value, () => Page.Size);
+            builder.CloseElement();
+            builder.CloseElement();
 
-            __builder.OpenElement(44, "div");
-            __builder.AddAttribute(45, "class", "row mb-3");
-            __builder.OpenElement(46, "label");
-            __builder.AddAttribute(47, "class", "form-check-label");
-            __builder.AddContent(48, "Pagina orientatie");
-            BuildEnumSelect<PageOrientation>(__builder, 49, Page.Orientation, value => Page.Orientation = value, () => Page.Orientation);
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.OpenElement(44, "div");
+            builder.AddAttribute(45, "class", "row mb-3");
+            builder.OpenElement(46, "label");
+            builder.AddAttribute(47, "class", "form-check-label");
+            builder.AddContent(48, "Pagina orientatie");
+            BuildEnumSelect<PageOrientation>(builder, 49, Page.Orientation, value => Page.Orientation = value, () => Page.Orientation);
+            builder.CloseElement();
+            builder.CloseElement();
 
-            BuildMarginRow(__builder, 50, "Marge links", Page.MarginLeft, value => Page.MarginLeft = value, () => Page.MarginLeft);
-            BuildMarginRow(__builder, 51, "Marge rechts", Page.MarginRight, value => Page.MarginRight = value, () => Page.MarginRight);
-            BuildMarginRow(__builder, 52, "Marge boven", Page.MarginTop, value => Page.MarginTop = value, () => Page.MarginTop);
-            BuildMarginRow(__builder, 53, "Marge onder", Page.MarginBottom, value => Page.MarginBottom = value, () => Page.MarginBottom);
+            BuildMarginRow(builder, 50, "Marge links", Page.MarginLeft, value => Page.MarginLeft = value, () => Page.MarginLeft);
+            BuildMarginRow(builder, 51, "Marge rechts", Page.MarginRight, value => Page.MarginRight = value, () => Page.MarginRight);
+            BuildMarginRow(builder, 52, "Marge boven", Page.MarginTop, value => Page.MarginTop = value, () => Page.MarginTop);
+            BuildMarginRow(builder, 53, "Marge onder", Page.MarginBottom, value => Page.MarginBottom = value, () => Page.MarginBottom);
 
-            __builder.AddMarkupContent(54, "<div class=\"mb-3\"><button type=\"button\" class=\"btn btn-primary\" data-bs-dismiss=\"offcanvas\">Sluiten</button></div>");
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.AddMarkupContent(54, "<div class=\"mb-3\"><button type=\"button\" class=\"btn btn-primary\" data-bs-dismiss=\"offcanvas\">Sluiten</button></div>");
+            builder.CloseElement();
+            builder.CloseElement();
         }
     }
 
