@@ -7,7 +7,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Landarel.Dto.Documents.Model;
 using Landarel.Dto.Documents.Model.Types;
 using Landarel.UI.Documents.DataModelEditors.TypeEditors;
-using Syncfusion.Blazor.Navigations;
 using TypeInfo = Landarel.UI.Documents.DataModelEditors.TypeEditors.TypeInfo;
 
 namespace Landarel.UI.Documents.DataModelEditors;
@@ -20,7 +19,6 @@ public class TableEditor : ComponentBase
     /// </summary>
     private string _canvasId = $"canvas_{Guid.NewGuid():N}";
     private ICollection<MenuItem> _add = new List<MenuItem>();
-    private string _json = string.Empty;
 
     [Parameter]
     public TableModelDto? Table { get; set; }

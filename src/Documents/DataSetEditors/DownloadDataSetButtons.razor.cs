@@ -5,7 +5,6 @@ using Landarel.Dto.Documents.Data;
 using Landarel.Dto.Documents.Templates;
 using Landarel.Framework.Extensions;
 using Landarel.ServiceProxy;
-using System.Runtime.CompilerServices;
 
 namespace Landarel.UI.Documents.DataSetEditors;
 

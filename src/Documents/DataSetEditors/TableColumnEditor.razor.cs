@@ -5,7 +5,6 @@ using Landarel.Dto.Documents.Data;
 using Landarel.Dto.Documents.Model;
 using Landarel.Dto.Documents.Model.Types;
 using Landarel.ServiceProxy;
-using System.Runtime.CompilerServices;
 
 namespace Landarel.UI.Documents.DataSetEditors;
 

@@ -11,7 +11,6 @@ using Syncfusion.Blazor;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Grids;
 using System.Dynamic;
-using Column = Syncfusion.Blazor.Grids.Column;
 
 namespace Landarel.UI.Documents.DataSetEditors
 {
@@ -36,8 +35,6 @@ namespace Landarel.UI.Documents.DataSetEditors
         private DialogSettings _dialogSettings = new DialogSettings() { Width = "80%" };
         private ICollection<MedewerkerDto> _medewerkers = new List<MedewerkerDto>();
 
-        private int _dataModelId;
-        private int _tableId;
         private CustomAdaptor _adaptor;
 
         #endregion
@@ -83,14 +80,12 @@ namespace Landarel.UI.Documents.DataSetEditors
                 // Stel datamodel in
                 if (_adaptor.DataModel != DataModel)
                 {
-                    _dataModelId = DataModel?.Id ?? 0;
                     _adaptor.DataModel = DataModel;
                 }
 
                 // Stel tabel in
                 if (_adaptor.Table != Table)
                 {
-                    _tableId = Table?.Id ?? 0;
                     _adaptor.Table = Table;
                 }
             }
@@ -177,12 +172,7 @@ namespace Landarel.UI.Documents.DataSetEditors
 
         #region Grid
 
-        private const string PrimaryKeyColumnName = "__ID";
         private SfGrid<ExpandoObject> _grid;
-        private const string ExpObj_Row = "__Row";
-        private const string ExtProp_Model = "Model";
-        private const string ExtProp_ColumnType = "ColumnType";
-        private const string ExtProp_Format = "Format";
 
         public class CustomAdaptor : DataAdaptor
         {
