@@ -158,14 +158,13 @@ namespace Landarel.UI
         {
             if (this.Value is not null)
             {
-                bool click = false;
-                bool.TryParse(args.Value?.ToString(), out click);
-                if (click is true && !this.Value.Contains(key))
+                bool.TryParse(args.Value?.ToString(), out bool isChecked);
+                if (isChecked && !this.Value.Contains(key))
                 {
                     this.Value.Add(key);
                     await ValueChanged.InvokeAsync(this.Value);
                 }
-                else if (click is false && this.Value.Contains(key))
+                else if (!isChecked && this.Value.Contains(key))
                 {
                     this.Value.Remove(key);
                     await ValueChanged.InvokeAsync(this.Value);

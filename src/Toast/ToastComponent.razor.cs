@@ -113,7 +113,7 @@ public class ToastComponent : ComponentBase
     /// Maps the message type to a Bootstrap Icons name, which is used with the "bi-" prefix. Any
     /// other value leaves just "bi-", so no icon is shown.
     /// </summary>
-    private void SetIconFile()
+    private void SetIcon()
     {
         switch (ToastMessage.Type)
         {
@@ -131,7 +131,7 @@ public class ToastComponent : ComponentBase
     /// </summary>
     public async void ShowToast()
     {
-        SetIconFile();
+        SetIcon();
         _show = true;
         await InvokeAsync(StateHasChanged);
     }

@@ -18,8 +18,7 @@ public class ContainerModelMenu : ComponentBase
     private          string                _icon    = string.Empty;
 
     
-    private
-        record MenuItem(string Icon, string Text, Type? ItemType = null);
+    private record MenuItem(string Icon, string Text, Type? ItemType = null);
 
     [Parameter] public ContainerDto?                   Container { get; set; }
 

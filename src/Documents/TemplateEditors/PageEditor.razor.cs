@@ -223,8 +223,7 @@ public class PageEditor : ComponentBase
             return;
         }
         // Moves are ignored while the editor is disabled.
-        if (!disabled && subject != null)
-        if (Page.ContentItems.Contains(subject))
+        if (!disabled && Page.ContentItems.Contains(subject))
         {
             // Moving up is a remove followed by an insert one place earlier. For example, moving C
             // in [A,B,C] (idx 2) gives [A,B], then inserting at 1 gives [A,C,B]. The first item
@@ -246,8 +245,7 @@ public class PageEditor : ComponentBase
         {
             return;
         }
-        if (!disabled && subject != null)
-        if (Page.ContentItems.Contains(subject))
+        if (!disabled && Page.ContentItems.Contains(subject))
         {
             // Moving down removes the item first, so inserting at idx+1 in the shortened list
             // lands it one place later. For example, moving A in [A,B,C] gives [B,C], then
