@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Landarel.Dto;
-using Landarel.Framework;
 using Landarel.Framework.Extensions;
 using System;
 using System.Globalization;
